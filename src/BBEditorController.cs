@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class BBEditorController : MonoBehaviour {
+ void OnGUI() {
+    }	
+
+	
+	
+	
+	
+}
