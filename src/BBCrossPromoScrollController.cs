@@ -61,6 +61,7 @@ public class BBCrossPromoScrollController : MonoBehaviour
 		if(touchedObject!=null)
 		{
 			Debug.Log("HIT! "+touchedObject.name);
+			touchedObject.SendMessage("doTouchUp", SendMessageOptions.DontRequireReceiver);
 		}
 	}
 	

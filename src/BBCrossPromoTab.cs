@@ -71,7 +71,7 @@ public class BBCrossPromoTab : MonoBehaviour
 			{
 				webTexture.SendMessage("setTextureURL", modifiedTextureURL(bundleConfig["tabImageURL"] as string));
 			}
-			button.SendMessage("setExternalURL",externalURL(bundleConfig));
+			button.SendMessage("setLinkURL",externalURL(bundleConfig));
 			newGameConfigs["crossPromoURL"] = externalURL(bundleConfig);
 			newGameConfigs["crossPromoReviewURL"] = reviewURL(bundleConfig);
 			BBConfigManager.instance.addGameConfigEntries(newGameConfigs);
@@ -94,7 +94,7 @@ public class BBCrossPromoTab : MonoBehaviour
 			{
 				webTexture.SendMessage("setTextureURL", modifiedTextureURL(bundleConfig["tabImageURL"] as string));
 			}
-			button.SendMessage("setExternalURL",externalURL(bundleConfig));
+			button.SendMessage("setLinkURL",externalURL(bundleConfig));
 			newGameConfigs["crossPromoURL"] = externalURL(bundleConfig);
 			newGameConfigs["crossPromoReviewURL"] = reviewURL(bundleConfig);
 

@@ -13,4 +13,8 @@ public class BBEditableSection : MonoBehaviour {
 		theBook = aBook;
 		contentChunks.AddRange(aBook.sectionTokensWithID(sectionID));
 	}
+
+	public void reparseContent(Hashtable options) {
+		reloadSectionContent(theBook, sectionID);
+	}
 }

@@ -41,7 +41,27 @@ public class BBEditorGUI : MonoBehaviour {
 		float centerX = (Screen.width - windowWidth)/2;
 		float centerY = (Screen.height - windowHeight)/2;
 		windowRect = new Rect(centerX,centerY,windowWidth,windowHeight);
-		
+		preloadData();
+	}
+
+	void OnGUI() {
+		GUI.skin = skin;
+		if (!windowIsOpen) {
+			drawOpenEditorButton();
+			return;
+		}
+		drawWindow();
+		drawNavButtons();
+		if (mode == "Inventory") {
+			drawPickup();
+		} else if (mode == "Go To Section") {
+			drawSection();
+		} else if (mode == "Configuration") {
+			drawConfig();
+		} else {
+			drawNote(mode + ": nothing to edit here.");
+		}
+		drawCloseButton();
 	}
 
 

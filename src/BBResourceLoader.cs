@@ -23,7 +23,7 @@ public class BBResourceLoader : MonoBehaviour
 		}	
 		
 		string dir = BBGameController.instance.book.imagesDirectoryLowrez();
-		string fileName = name.Replace(".png", string.Empty).Replace(".jpg", string.Empty).Replace("jpeg", string.Empty);		
+		string fileName = name.Replace(".png", string.Empty).Replace(".jpg", string.Empty).Replace(".jpeg", string.Empty);		
 		Debug.Log(dir + fileName);
 		
 		sharedLowrezTexture = Resources.Load(dir + fileName) as Texture2D;
@@ -90,7 +90,7 @@ public class BBResourceLoader : MonoBehaviour
 			yield break;
 		}
 		
-		string strippedName = name.Replace(".png", string.Empty).Replace(".jpg", string.Empty).Replace("jpeg", string.Empty);
+		string strippedName = name.Replace(".png", string.Empty).Replace(".jpg", string.Empty).Replace(".jpeg", string.Empty);
 		string bookName 	= BBConfigManager.instance.stringForKey("gamebookPrefix");
 		
 		if (BBGameController.instance.book == null) {
