@@ -37,7 +37,8 @@ public static class MainScene {
 
 	/// <summary>
 	/// The popup frame; its panel holds the background, the contents label, two buttons and the input
-	/// field, and is crushed while hidden.
+	/// field. The crusher hides the background and the label; the popup shows the buttons and the
+	/// input field it uses.
 	/// </summary>
 	public static BBUIPopupPanel buildPopup() {
 		UIFont font = child(null, "Font").AddComponent<UIFont>();
@@ -45,9 +46,10 @@ public static class MainScene {
 		GameObject panel = child(frame, "PopupPanel");
 		BBUIPopupPanel popup = frame.AddComponent<BBUIPopupPanel>();
 		popup.panelToPop = panel.AddComponent<UIPanel>();
-		panel.AddComponent<BBUIPanelCrusher>();
+		BBUIPanelCrusher crusher = panel.AddComponent<BBUIPanelCrusher>();
 		popup.widgetsToSize = new UIWidget[] { child(panel, "Background").AddComponent<UIWidget>() };
 		popup.contentsLabel = label(panel, "Contents", font);
+		crusher.kidsToActivate = new GameObject[] { popup.widgetsToSize[0].gameObject, popup.contentsLabel.gameObject };
 		popup.buttons = new UIImageButton[2];
 		for (int i = 0; i < popup.buttons.Length; i++) {
 			GameObject button = child(panel, "Button");

@@ -14,10 +14,12 @@ public class CloudDownloadTests : GameTest {
 	[Fact]
 	public void newerBookIsDownloadedSavedAndLoaded() {
 		BBCloudDownload download = startDownload(bookID, 100);
+		BBGameController.instance.jumpToSection(2);
 		Assert.True(Host.runUntil(() => download.progressBar.activeSelf, 5));
 		Assert.Equal(BBConfigManager.instance.stringForKey("update popup"), BBUIPopupPanel.sharedPopupPanel.contentsLabel.text);
 		Assert.True(Host.runUntil(() => download.statusLabel.text == "The new book is ready.", 5));
 		Assert.Contains("map", BBGameController.instance.book.allGameIDs().ToArray());
+		Assert.Equal("A locked gate blocks the way. A map is pinned to it.", BBGameController.instance.section.contentChunks[0]);
 		Assert.Equal("155_5d41402abc4b2a76.gaml", File.ReadAllText(documents("mainbook_manifest.txt")));
 		Assert.True(Host.runUntil(() => !download.progressBar.activeSelf, 3));
 	}

@@ -37,7 +37,9 @@ public abstract class GameTest {
 		return Host.controls.Find(c => c.kind == kind && c.text == text);
 	}
 
+	/// <summary>Draws a frame, then clicks the button of that text.</summary>
 	protected static void press(string buttonText) {
+		Host.runFrame();
 		click(control("Button", buttonText).rect);
 	}
 }
@@ -61,7 +63,7 @@ public static class StoreServer {
 	public static readonly Dictionary<string, string> overrides = new Dictionary<string, string>();
 	public static readonly List<string> requests = new List<string>();
 	private static HttpListener listener;
-	private static string root;
+	public static string root;
 
 	public static void start() {
 		lock (requests) {
