@@ -42,6 +42,7 @@ public class BBEditorGUI : MonoBehaviour {
 		float centerY = (Screen.height - windowHeight)/2;
 		windowRect = new Rect(centerX,centerY,windowWidth,windowHeight);
 		preloadData();
+		
 	}
 
 	void OnGUI() {

@@ -1,7 +1,7 @@
-// Stand-in for Unity's GameObject, written from the game's calls and Unity's documentation. Every
-// new GameObject is in the one scene. Messages go by reflection to each component's method of that
-// name, public or private; inactive objects get none. AddComponent gives null public strings and
-// arrays the empty values that Unity's inspector would have serialized.
+// Stand-in for Unity's GameObject, written from the game's calls and Unity's documentation. There is
+// one scene, which holds every new GameObject, and there are no layers. Messages go by reflection to
+// each component's method of that name, public or private; inactive objects get none. AddComponent
+// gives null public strings and arrays the empty values that Unity's inspector would have serialized.
 using System;
 using System.Collections.Generic;
 using System.Reflection;

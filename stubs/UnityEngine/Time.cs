@@ -1,5 +1,6 @@
 // Stand-in for Unity's Time, written from Unity's documentation. It follows the real clock: Host
-// measures each frame's real length and scales it by timeScale.
+// measures each frame's real length and scales it by timeScale. There is no fixed timestep:
+// FixedUpdate runs once a frame.
 namespace UnityEngine
 {
 	public static class Time
