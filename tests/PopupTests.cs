@@ -16,8 +16,9 @@ public class PopupTests : GameTest {
 		BBUIPopupPanel popup = readyPopup();
 		Assert.False(popup.contentsLabel.gameObject.activeSelf);
 		Recorder target = new GameObject("Target").AddComponent<Recorder>();
-		BBUIPopupPanel.popupSingleButton("Hello there", "OK", "buttonDidPress", target.gameObject, false);
+		BBUIPopupPanel.popupSingleButton("Hello there", "OK", "buttonDidPress", target.gameObject, true);
 		Assert.True(popup.contentsLabel.gameObject.activeSelf);
+		Assert.Equal(new Vector3(0f, 120f, 0f), popup.transform.position);
 		Assert.Equal("OK", popup.buttons[0].transform.Cast<Transform>().Last().GetComponent<UILabel>().text);
 		Assert.Equal(new Vector3(350f, 115f, 1f), popup.widgetsToSize[0].transform.localScale);
 		Assert.False(popup.buttons[1].gameObject.activeSelf);
@@ -47,5 +48,21 @@ public class PopupTests : GameTest {
 		Assert.Equal("Your name", popup.inputString());
 		popup.buttons[1].gameObject.SendMessage("OnClick");
 		Assert.Equal(4, BBGameController.instance.section.sectionID);
+	}
+
+	[Fact]
+	public void crusherWithoutKidsHidesAndShowsEveryDescendant() {
+		MainScene.buildServices();
+		GameObject panel = new GameObject("Panel");
+		BBUIPanelCrusher crusher = panel.AddComponent<BBUIPanelCrusher>();
+		crusher.clippingPanel = panel.AddComponent<UIPanel>();
+		crusher.clippingPanel.clipRange = new Vector4(40f, 10f, 300f, 200f);
+		GameObject grandchild = MainScene.child(MainScene.child(panel, "Row"), "Cell");
+		Host.runFrame();
+		Assert.False(grandchild.activeSelf);
+		Assert.Equal(0.001f, panel.transform.localScale.x);
+		crusher.unsmashPanel();
+		Assert.True(grandchild.activeInHierarchy);
+		Assert.Equal(new Vector4(0f, 10f, 300f, 200f), crusher.clippingPanel.clipRange);
 	}
 }

@@ -95,7 +95,6 @@ namespace UnityEngine
 						f.SetValue(cc, f.GetValue(c));
 					}
 				}
-				cc.destroyed = false;
 				cc.gameObject = copy;
 				Renderer r = cc as Renderer;
 				if (r != null) r.copyMaterial();
