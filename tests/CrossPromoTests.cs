@@ -29,8 +29,8 @@ public class CrossPromoTests : GameTest {
 		MainScene.buildServices();
 		BBCrossPromoTab tab = MainScene.buildCrossPromoTab(webConfig);
 		tab.webConfigAppKey = appKey;
-		Host.runUntil(() => StoreServer.requests.Exists(path => path.StartsWith("/crossPromo/images/")), 2);
-		Assert.Equal(image, StoreServer.requests.Find(path => path.StartsWith("/crossPromo/images/")));
+		Host.runUntil(() => StoreServer.firstRequestUnder("/crossPromo/images/") != null, 2);
+		Assert.Equal(image, StoreServer.firstRequestUnder("/crossPromo/images/"));
 		Assert.Equal(image != null, BBConfigManager.instance.configuration.ContainsKey("crossPromoURL"));
 	}
 

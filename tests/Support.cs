@@ -86,6 +86,10 @@ public static class StoreServer {
 		lock (requests) return requests.Contains(path);
 	}
 
+	public static string firstRequestUnder(string folder) {
+		lock (requests) return requests.Find(path => path.StartsWith(folder));
+	}
+
 	private static void serve(HttpListenerContext context) {
 		string path = Uri.UnescapeDataString(context.Request.Url.AbsolutePath);
 		byte[] body = null;
