@@ -19,17 +19,13 @@ namespace UnityEngine
 	public enum NetworkReachability
 	{
 		NotReachable,
-		ReachableViaCarrierDataNetwork,
 		ReachableViaLocalAreaNetwork
 	}
 
 	public enum ScreenOrientation
 	{
-		Unknown,
 		Portrait,
-		PortraitUpsideDown,
 		LandscapeLeft,
-		LandscapeRight,
 		AutoRotation
 	}
 

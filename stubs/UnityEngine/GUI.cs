@@ -11,7 +11,6 @@ namespace UnityEngine
 	public enum TextAnchor
 	{
 		UpperLeft,
-		UpperCenter,
 		UpperRight
 	}
 

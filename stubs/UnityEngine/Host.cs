@@ -79,11 +79,6 @@ namespace UnityEngine
 			Application.platform = platform;
 		}
 
-		public static void setInternetReachability(NetworkReachability reachability)
-		{
-			Application.internetReachability = reachability;
-		}
-
 		public static void setOperatingSystem(string operatingSystem)
 		{
 			SystemInfo.operatingSystem = operatingSystem;

@@ -137,7 +137,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Transform transform { get; internal set; }
-		public float distance { get; internal set; }
 	}
 
 	public static class Mathf

@@ -72,7 +72,6 @@ namespace UnityEngine
 				if (!crosses(ray, r.bounds, out entry) || entry > distance || entry >= nearest) continue;
 				nearest = entry;
 				hitInfo.transform = go.transform;
-				hitInfo.distance = entry;
 			}
 			return hitInfo.transform != null;
 		}
