@@ -15,6 +15,6 @@ public class BBEditableSection : MonoBehaviour {
 	}
 
 	public void reparseContent(Hashtable options) {
-		reloadSectionContent(theBook, sectionID);
+		reloadSectionContent(BBGameController.instance.book, sectionID);
 	}
 }

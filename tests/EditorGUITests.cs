@@ -56,16 +56,17 @@ public class EditorGUITests : GameTest {
 		BBEditorGUI editor = openEditor();
 		Recorder stats = new GameObject("Stats").AddComponent<Recorder>();
 		BBNotificationServer.instance.addObserver(stats.gameObject, "BBUpdateStats");
-		GameObject.FindWithTag("masterLayout").SendMessage("jumpToSection", 3);
-		BBGameController.instance.section.contentChunks.Clear();
+		BBNotificationServer.instance.addObserver(stats.gameObject, "BBUpdateFont");
+		BBGameController.instance.section.sectionID = 3;
 		press("Show Back Buttons");
 		Assert.Equal(1, PlayerPrefs.GetInt("BBShowBackButtons", 0));
 		Assert.Single(BBGameController.instance.section.contentChunks);
+		Assert.Equal("backButton", editor.mode);
 		press("Hide Back Buttons");
 		Assert.Equal(0, PlayerPrefs.GetInt("BBShowBackButtons", 1));
 		press("Close");
 		Assert.False(editor.windowIsOpen);
-		Assert.Equal(new[] { "BBUpdateStats" }, stats.heard);
+		Assert.Equal(new[] { "BBUpdateFont", "BBUpdateFont", "BBUpdateStats" }, stats.heard);
 	}
 
 	[Fact]

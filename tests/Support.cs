@@ -51,6 +51,7 @@ public class Recorder : MonoBehaviour {
 	public List<string> heard = new List<string>();
 	void buttonDidPress() { heard.Add("buttonDidPress"); }
 	void BBUpdateStats() { heard.Add("BBUpdateStats"); }
+	void BBUpdateFont() { heard.Add("BBUpdateFont"); }
 	void BBSettingsChanged() { heard.Add("BBSettingsChanged"); }
 }
 
