@@ -87,7 +87,8 @@ public static class MainScene {
 	}
 
 	/// <summary>
-	/// The cross-promo tab: its web texture (with a spinner) and its link button.
+	/// The cross-promo tab: its web texture (with a spinner) and its link button, whose UIButtonMessage
+	/// sends doTouchUp to it on a click.
 	/// </summary>
 	public static BBCrossPromoTab buildCrossPromoTab(string webConfigURL) {
 		BBCrossPromoTab tab = child(null, "CrossPromoTab").AddComponent<BBCrossPromoTab>();
@@ -100,6 +101,9 @@ public static class MainScene {
 		webTexture.spinner.AddComponent<BBCrossPromoSpinner>();
 		tab.button = child(tab.gameObject, "TabButton");
 		tab.button.AddComponent<BBCrossPromoLinkButton>();
+		UIButtonMessage message = tab.button.AddComponent<UIButtonMessage>();
+		message.target = tab.button;
+		message.functionName = "doTouchUp";
 		return tab;
 	}
 }

@@ -13,7 +13,7 @@ public class CrossPromoTests : GameTest {
 		Assert.NotNull(tab.webTexture.GetComponent<UITexture>().mainTexture);
 		Assert.True(StoreServer.requested("/crossPromo/images/tab~ipad.png"));
 		Assert.Equal(StoreServer.url + "/crossPromo/review.html", BBConfigManager.instance.stringForKey("crossPromoReviewURL"));
-		tab.button.SendMessage("doTouchUp");
+		tab.button.SendMessage("OnClick");
 		Assert.Equal(StoreServer.url + "/crossPromo/more-books.html", Host.lastOpenedURL);
 	}
 
