@@ -177,6 +177,7 @@ public class BBCloudDownload: MonoBehaviour {
 			if(www.error != null) {
 				Debug.Log("Error loading book file:" + www.error);
 				statusLabel.text = "Error. Try again later.";
+				BBUIPopupPanel.sharedPopupPanel.unpop();
 				isAlreadyLoading = false;
 				bigBlackThing.gameObject.SetActive(false);
 				Invoke("closeProgressBar",1.0f);
@@ -276,7 +277,7 @@ public class BBCloudDownload: MonoBehaviour {
 			if (watchdog > 15) {
 				Debug.Log ("taking too long.. bailing");
 				isAlreadyLoading = false;
-				break;
+				yield break;
 			}
 
 			yield return new WaitForSeconds(0.2f);

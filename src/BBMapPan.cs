@@ -6,6 +6,7 @@ public class BBMapPan : MonoBehaviour {
 	public GameObject movementTarget;
 	private bool dirty = false;
 	private bool snapping = false;
+	private int lastTouchCount = 0;
 	private float lowestScale;
 
 	private Vector3 downLocation;
@@ -53,6 +54,10 @@ public class BBMapPan : MonoBehaviour {
 						dirty = true;
 				    }
 			} else {
+				    // a finger added or lifted starts the gesture again from the current touches
+				    if (Input.touchCount != lastTouchCount) {
+					dirty = false;
+				    }
 				    if (Input.touchCount == 1) {
 					Debug.Log ("SINGLE TOUCH");
 					handleSingleTouch();
@@ -68,6 +73,7 @@ public class BBMapPan : MonoBehaviour {
 				    }
 				
 			}
+		lastTouchCount = Input.touchCount;
 		if (dirty == true && isUsingInput == false) {
 			dirty = false;
 			snapback();

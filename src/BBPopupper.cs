@@ -119,6 +119,7 @@ public class BBPopupper : MonoBehaviour {
             fCurrLerp = (Time.time - fStartTime) / fLerpLength;
 			scale = Mathf.Lerp(1.1f, .001f, fCurrLerp);
 			itemToPop.localScale = new Vector3(scale, scale, scale);
+			itemToPop.gameObject.BroadcastMessage("MarkAsChanged", SendMessageOptions.DontRequireReceiver);
             yield return null;
         }
 		// smashPanel runs only after the shrink has finished, so any children it deactivates are

@@ -48,11 +48,11 @@ public class BBSlideInPanelAction : MonoBehaviour {
 		panelToPop.BroadcastMessage("updateDisplay", SendMessageOptions.DontRequireReceiver);
 		lerpStartPosition = startPosition;
 		if(BBOrientationController.instance.doubleColumn==true) {
-			// The offset is added to the current position, not the rest position. A slide that
-			// starts mid-return therefore ends at a different spot.
-			lerpEndPosition = (panelToPop.transform.localPosition+slideOutDistanceTwoColumn);
+			// The offset is added to the rest position, so a slide that starts mid-return ends at
+			// the same spot.
+			lerpEndPosition = (startPosition+slideOutDistanceTwoColumn);
 		} else {
-			lerpEndPosition = (panelToPop.transform.localPosition+slideOutDistance);
+			lerpEndPosition = (startPosition+slideOutDistance);
 		}
 		lerpStartRotation = startRotation;
 		lerpEndRotation = endRotation;
@@ -68,6 +68,7 @@ public class BBSlideInPanelAction : MonoBehaviour {
 		lerpEndPosition = startPosition;
 		lerpStartRotation = endRotation;
 		lerpEndRotation = startRotation;
+		StopAllCoroutines();
 		StartCoroutine(doLerpSlide(panelToPop.transform));
 		smashPanel = true;
 	}
@@ -89,8 +90,8 @@ public class BBSlideInPanelAction : MonoBehaviour {
             yield return null;
         }
 		itemToSlide.gameObject.BroadcastMessage("MarkAsChanged", SendMessageOptions.DontRequireReceiver);
-		// The flag is read only when the coroutine ends. The most recent slide or unslide call
-		// decides whether the panel is shrunk.
+		// The flag is read only when the coroutine ends. An unslide stops a slide still running,
+		// so the panel is shrunk only when the return has finished.
 		if(smashPanel) {
 			panelToPop.transform.localScale = new Vector3(.001f, .001f, .001f);
 		}

@@ -73,15 +73,20 @@ public class BBSystemHelper : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// The data goes to one shared temp file, which then replaces filePath. A failed write leaves
-	/// the old file in place. Any exception is logged and returns false.
+	/// The data goes to one shared temp file, which then replaces filePath. With append, the temp
+	/// file starts as a copy of filePath. A failed write leaves the old file in place. Any
+	/// exception is logged and returns false.
 	/// </summary>
 	static public bool writeStringToFile(string filePath, string data, bool append)
 	{
 		try {
 			// write to temporary file in the documents dir
 			string tempFilePath = documentsDirectory()+"temporaryAtomicSaveFile";			
-			StreamWriter sr = new StreamWriter(tempFilePath, append);		
+			bool keepOld = append && System.IO.File.Exists(filePath);
+			if (keepOld) {
+				System.IO.File.Copy(filePath, tempFilePath, true);
+			}
+			StreamWriter sr = new StreamWriter(tempFilePath, keepOld);		
 			
 			// write the whole file to a temporary file
 			sr.Write(data);
@@ -224,12 +229,12 @@ public class BBSystemHelper : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// "a.b.png" gives "a.b". A dot in a directory also matches: "dir.v/file" gives "dir".
+	/// "a.b.png" gives "a.b". A dot in a directory is no extension: "dir.v/file" stays as it is.
 	/// </summary>
 	public static string stringByRemovingPathExtension(string raw)
 	{
 		int i = raw.LastIndexOf(".");			
-		if (i < 0) {
+		if (i < 0 || i < raw.LastIndexOf("/")) {
 			return raw;					
 		}
 		return raw.Substring(0, i);

@@ -16,7 +16,7 @@ public class BBUILabelContent : MonoBehaviour {
 		originalScale = gameObject.transform.localScale;
 		theLabel = gameObject.GetComponent<UILabel>();
 		// With no key, the object never observes config updates.
-		if(stringKey==null) return;
+		if(stringKey==null || stringKey.Length < 1) return;
 		setLabelContentKey(stringKey);
 		BBNotificationServer.instance.addObserver(this.gameObject, "BBConfigDidUpdate");
 	}

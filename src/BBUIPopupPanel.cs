@@ -96,17 +96,19 @@ public class BBUIPopupPanel : MonoBehaviour {
 	}
 	/// <summary>
 	/// The index is taken from the object name. A name without exactly one "_", such as
-	/// "InactivePopupButton", falls back to action 0.
+	/// "InactivePopupButton", runs no action.
 	/// </summary>
 	public void buttonWasPressed(GameObject button) {
 		int buttonTag = 0;
 		string[] buttonArr = button.name.Split("_"[0]);
 		if(buttonArr.Length==2) {
 			buttonTag = int.Parse(buttonArr[1]);
+		} else {
+			return;
 		}
 		
 		performAction(buttonTag);
-		// Renaming at once means a second tap during the fade-out routes to index 0.
+		// Renaming at once means a second tap during the fade-out runs no action.
 		unNameButtons();
 		// The short delay lets the press register visually before the panel shrinks.
 		Invoke("unpop", .1f);
@@ -293,11 +295,11 @@ public class BBUIPopupPanel : MonoBehaviour {
 		float popupTopY = framePos.y + (totalPanelHeight / 2);
 		float halfScreenStartHeight = BBOrientationController.screenHeight / 2;
 		
-		// If the top edge reaches half the screen height, the frame moves down by half the
-		// overflow plus 10.
+		// If the top edge reaches half the screen height, the frame moves down by the overflow
+		// plus 10.
 		if(popupTopY >= halfScreenStartHeight) {
 			float diff = (popupTopY-halfScreenStartHeight);
-			framePos.y -= diff/2;
+			framePos.y -= diff;
 			framePos.y -= 10;
 			transform.localPosition = framePos;
 		}

@@ -25,7 +25,7 @@ public class BBWebTexture : MonoBehaviour
 		textureName= WWW.UnEscapeURL(textureName);
 		textureName = toFileName(textureName);
 		
-		StartCoroutine(doWebload(defaultURL));
+		StartCoroutine(doWebload(url));
 	}
 	
 	private static string toFileName(string name)

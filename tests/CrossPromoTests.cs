@@ -46,7 +46,7 @@ public class CrossPromoTests : GameTest {
 	[Fact]
 	public void loadedImageIsCachedAndReadBackFromTheCache() {
 		BBWebTexture web = webTexture();
-		web.setTextureURL(StoreServer.url + "/crossPromo/images/tab~ipad.png");
+		web.loadTexture(StoreServer.url + "/crossPromo/images/tab~ipad.png");
 		Assert.True(Host.runUntil(() => web.spinner == null, 5));
 		string cached = documents("promoCache/images_tab~ipad.png.png");
 		Assert.Equal(File.ReadAllBytes(Path.Combine(StoreServer.root, "crossPromo/images/tab~ipad.png")), File.ReadAllBytes(cached));

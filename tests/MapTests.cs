@@ -50,6 +50,15 @@ public class MapTests : GameTest {
 		Host.setTouches();
 		Host.runFor(0.3f);
 		Assert.Equal(4096f, map.transform.localScale.x);
+
+		Host.setTouches(left);
+		Host.runFrame();
+		Host.setTouches(left, right);
+		Host.runFrame();
+		right.position.x = 500f;
+		Host.setTouches(left, right);
+		Host.runFrame();
+		Assert.Equal(2048f, map.transform.localScale.x);
 	}
 
 	[Fact]

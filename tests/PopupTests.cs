@@ -26,6 +26,7 @@ public class PopupTests : GameTest {
 		Assert.Equal(1f, popup.panelToPop.transform.localScale.x, 3);
 
 		popup.buttons[0].gameObject.SendMessage("OnClick");
+		popup.buttons[0].gameObject.SendMessage("OnClick");
 		Assert.Equal(new[] { "buttonDidPress" }, target.heard);
 		Assert.True(Host.runUntil(() => !popup.contentsLabel.gameObject.activeSelf, 2));
 	}
@@ -44,7 +45,7 @@ public class PopupTests : GameTest {
 		}
 		popup.showPopup();
 		Assert.Equal(835f, popup.widgetsToSize[0].transform.localScale.y);
-		Assert.Equal(-26.75f, popup.transform.localPosition.y);
+		Assert.Equal(-43.5f, popup.transform.localPosition.y);
 		Assert.Equal("Your name", popup.inputString());
 		popup.buttons[1].gameObject.SendMessage("OnClick");
 		Assert.Equal(4, BBGameController.instance.section.sectionID);

@@ -12,6 +12,8 @@ public class SystemHelperTests : GameTest {
 		Assert.Equal("second", BBSystemHelper.stringWithContentsOfFile(file));
 		Assert.False(BBSystemHelper.saveStringToFile("lost", documents("missing/note.txt")));
 		Assert.Equal("second", BBSystemHelper.stringWithContentsOfFile(file));
+		Assert.True(BBSystemHelper.writeStringToFile(file, " more", true));
+		Assert.Equal("second more", BBSystemHelper.stringWithContentsOfFile(file));
 		BBSystemHelper.saveStringToFile(string.Empty, file);
 		Assert.Null(BBSystemHelper.stringWithContentsOfFile(file));
 		Assert.Null(BBSystemHelper.stringWithContentsOfFile(documents("none.txt")));
@@ -46,7 +48,7 @@ public class SystemHelperTests : GameTest {
 	[Fact]
 	public void pathExtensionIsStrippedAtTheLastDotAndTheWorldWidthFollowsTheCamera() {
 		Assert.Equal("a.b", BBSystemHelper.stringByRemovingPathExtension("a.b.png"));
-		Assert.Equal("dir", BBSystemHelper.stringByRemovingPathExtension("dir.v/file"));
+		Assert.Equal("dir.v/file", BBSystemHelper.stringByRemovingPathExtension("dir.v/file"));
 		Assert.Equal("plain", BBSystemHelper.stringByRemovingPathExtension("plain"));
 		Camera camera = new GameObject("Camera").AddComponent<Camera>();
 		camera.orthographicSize = 5f;

@@ -65,7 +65,11 @@ public class WidgetTests : GameTest {
 		BBUILabelContent content = label.gameObject.AddComponent<BBUILabelContent>();
 		content.stringKey = "crossPromoURL";
 		content.maxWidth = 300f;
+		UILabel fixedLabel = MainScene.label(null, "Fixed", label.font);
+		fixedLabel.text = "Fixed";
+		fixedLabel.gameObject.AddComponent<BBUILabelContent>().stringKey = "";
 		Host.runFrame();
+		Assert.Equal("Fixed", fixedLabel.text);
 		Assert.Equal("cant find crossPromoURL", label.text);
 		Assert.Equal(26f, label.transform.localScale.x);
 		BBConfigManager.instance.addGameConfigEntries(new Hashtable { { "crossPromoURL", "short" } });

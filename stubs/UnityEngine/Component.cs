@@ -60,6 +60,11 @@ namespace UnityEngine
 			return c;
 		}
 
+		public void StopAllCoroutines()
+		{
+			Host.coroutines.RemoveAll(c => c.owner == this);
+		}
+
 		public void Invoke(string methodName, float time)
 		{
 			Host.invokes.Add(new Host.Invocation(Time.time + time, this, methodName));
