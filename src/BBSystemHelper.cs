@@ -46,13 +46,13 @@ public class BBSystemHelper : MonoBehaviour
 	static public string streamingAssetsDirectory()
 	{
 		if (Application.platform == RuntimePlatform.IPhonePlayer) {
-			return "file://"+(@Application.dataPath)+"/Raw/";
+			return "file://"+Application.dataPath+"/Raw/";
 		}
 		else if (Application.platform == RuntimePlatform.Android){
         	return "jar:file://" + Application.dataPath + "!/assets/";
 		}
 		else {
-			return ("file://"+@Application.dataPath)+"/StreamingAssets/";
+			return "file://"+Application.dataPath+"/StreamingAssets/";
 		}
 	}
 	
@@ -86,11 +86,11 @@ public class BBSystemHelper : MonoBehaviour
 			if (keepOld) {
 				System.IO.File.Copy(filePath, tempFilePath, true);
 			}
-			StreamWriter sr = new StreamWriter(tempFilePath, keepOld);		
+			StreamWriter writer = new StreamWriter(tempFilePath, keepOld);		
 			
 			// write the whole file to a temporary file
-			sr.Write(data);
-			sr.Close();
+			writer.Write(data);
+			writer.Close();
 
 			// delete the old file if it exists 
 		    if (System.IO.File.Exists(filePath)){
@@ -206,7 +206,7 @@ public class BBSystemHelper : MonoBehaviour
 		if (unknownType == null) return 0.0f;
 		
 		if (unknownType.GetType() == typeof(int)) {
-			return (float)(int)unknownType;	
+			return (int)unknownType;	
 		} 
 		else if (unknownType.GetType() == typeof(double)) {
 			double fl = (double)unknownType;
@@ -250,10 +250,10 @@ public class BBSystemHelper : MonoBehaviour
 		float screenHeight = Screen.height;
 		screenHeight /= 2;
 		
-		float weirdResult = o/screenHeight;
+		float worldUnitsPerPixel = o/screenHeight;
 		
 		float actualScreenWidth = Screen.width;
-		actualScreenWidth *= weirdResult;
+		actualScreenWidth *= worldUnitsPerPixel;
 		
 		return actualScreenWidth;
 	}
