@@ -98,10 +98,10 @@ public class BBMapPan : MonoBehaviour {
 		if (dirty == false) {
 			downLocation = Input.mousePosition;
 		} else {
-			Vector3 temp = Input.mousePosition - downLocation;
+			Vector3 dragDistance = Input.mousePosition - downLocation;
 			Vector3 pPos = movementTarget.transform.localPosition;
-			pPos.x += temp.x;
-			pPos.y += temp.y;
+			pPos.x += dragDistance.x;
+			pPos.y += dragDistance.y;
 			movementTarget.transform.localPosition = pPos;
 			downLocation = Input.mousePosition;
 		}
@@ -116,12 +116,12 @@ public class BBMapPan : MonoBehaviour {
 			downLocation = new Vector3(location.x,location.y,0);
 		} else {
 
-			Vector3 temp = new Vector3(location.x,location.y,0);
-			Vector3 temp2 = temp - downLocation;
+			Vector3 touchLocation = new Vector3(location.x,location.y,0);
+			Vector3 dragDistance = touchLocation - downLocation;
 			Vector3 pPos = movementTarget.transform.localPosition;
 
-			pPos.x += temp2.x;
-			pPos.y += temp2.y;
+			pPos.x += dragDistance.x;
+			pPos.y += dragDistance.y;
 			movementTarget.transform.localPosition = pPos;
 			downLocation = Input.GetTouch(0).position;
 		}
