@@ -55,13 +55,13 @@ public class BBZoomSimple : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Thresholds double from 1.5. With max 4, a scale below 1.5 gives set 4, below 3 gives 3,
-	/// below 6 gives 2, below 12 gives 1, otherwise 0.
+	/// Thresholds double from transitionScale. With max 4 and 1.5, a scale below 1.5 gives set 4,
+	/// below 3 gives 3, below 6 gives 2, below 12 gives 1, otherwise 0.
 	/// </summary>
 	void periodicScaleCheck ()
 	{
 		// Determine what the current tile set should be
-		float desiredScale = 1.5f;
+		float desiredScale = transitionScale;
 		int testSet=maxTilesetNumber;
 		int newTileSet=-1;
 		
@@ -125,7 +125,6 @@ public class BBZoomSimple : MonoBehaviour
 		}
 	
 			
-		float zz = zDepth;		
 		int i = 0;		
 		
 		int tilesPerRow = (int)( 1f / scaleFactor);	
@@ -135,8 +134,8 @@ public class BBZoomSimple : MonoBehaviour
 		// first tile.
 		float xStart = scaleDim*(tilesPerRow/-2f) - (scaleDim/2);
 		float yStart = scaleDim*(tilesPerRow/2f) - (scaleDim/2);		
-		xStart += base.transform.position.x;
-		yStart += base.transform.position.y;
+		xStart += transform.position.x;
+		yStart += transform.position.y;
 		float yy = yStart;
 		
 
@@ -149,12 +148,12 @@ public class BBZoomSimple : MonoBehaviour
 			// order.
 			if (i % tilesPerRow == 0) {
 				yy = scaleDim*(tilesPerRow/2f) - (scaleDim/2);
-				yy += base.transform.position.y;
+				yy += transform.position.y;
 				xStart += scaleDim;
 				colNo = 0;	
 				rowNo++;
 			}
-			Vector3 pos = new Vector3(xStart, yy, zz);
+			Vector3 pos = new Vector3(xStart, yy, zDepth);
 			
 			GameObject nextTile = (GameObject)Instantiate(tilePrefab); 
 			
@@ -162,7 +161,7 @@ public class BBZoomSimple : MonoBehaviour
 			// The negative y scale flips each tile vertically.
 			nextTile.transform.localScale = new Vector3(scaleFactor, -scaleFactor, .1f);
 			nextTile.transform.position = pos;
-			nextTile.transform.parent = base.gameObject.transform;
+			nextTile.transform.parent = gameObject.transform;
 			BBZoomTile zt = (BBZoomTile)nextTile.AddComponent(typeof(BBZoomTile));
 			zt.resourcePath = "" + BBConfigManager.instance.stringForKey("tiledMapPath")+"_"+tileSet+"_"+rowNo+"_"+colNo;
 			zt.tileSet = tileSet;			
