@@ -15,8 +15,8 @@ public class BBUIAtlasSwitcher : MonoBehaviour {
 			referenceAtlas = GetComponent<UIAtlas>();
 		
 		float maxScreenDimension = Screen.height;
-		if((float)Screen.width > maxScreenDimension) {
-			maxScreenDimension = (float)Screen.width;
+		if(Screen.width > maxScreenDimension) {
+			maxScreenDimension = Screen.width;
 		}
 	
 		// Example: a 1024x768 screen has a longer side of 1024, which is below 1100, so it gets
